@@ -90,7 +90,7 @@ public static class Program
 
     static bool Visible(GameObject go)
     {
-        return go.activeInHierarchy && (!go.renderer || go.renderer.enabled)
+        return go.activeInHierarchy && (!go.renderer || go.renderer.enabled && go.renderer.material.color.a > 0)
             && Engine.components.OfType<Camera>().Any(c => c.enabled && c.gameObject.activeInHierarchy && c.Sees(go.transform.position));
     }
 

@@ -37,7 +37,7 @@ public class MultitouchController : MonoBehaviour {
         	foreach (GameObject go in managedTouches.Values){
         		// This check treats destroyed objects as false, so they are skipped.
         		if(go)
-        			go.SendMessage("TouchUp");
+        			go.SendMessage("OnTouchUp");
         	}
         	managedTouches.Clear();
         	willPurge = false;
@@ -47,7 +47,7 @@ public class MultitouchController : MonoBehaviour {
 					if(managedTouches.ContainsKey(t.fingerId)){
 						managedObject = managedTouches[t.fingerId] as GameObject;
 						if(managedObject)
-							managedObject.SendMessage("TouchUp");
+							managedObject.SendMessage("OnTouchUp");
 						managedTouches.Remove(t.fingerId);
 					}
 				} else if(t.phase == TouchPhase.Moved){
@@ -56,7 +56,7 @@ public class MultitouchController : MonoBehaviour {
 					processedObject = managedTouches[t.fingerId] as GameObject;
 					
 					if(processedObject){
-						processedObject.SendMessage("TouchMove",t.position);
+						processedObject.SendMessage("OnTouchMove",t.position);
 					}
 					
 				} else if (t.phase == TouchPhase.Began){
@@ -65,7 +65,7 @@ public class MultitouchController : MonoBehaviour {
 					if (Physics.Raycast(ray, out hit)){
 						managedObject = hit.transform.gameObject;
 						
-						managedObject.SendMessage("TouchDown",t.position);
+						managedObject.SendMessage("OnTouchDown",t.position);
 						
 						// Each finger keeps the object it first hit until it lifts, even if it
 						// slides off that object.

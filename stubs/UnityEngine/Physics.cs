@@ -131,7 +131,7 @@ namespace UnityEngine
             if (!own || !own.Live) return;
             foreach (Collider other in Colliders())
             {
-                if (other.gameObject == rb.gameObject || other.rigidbody) continue;
+                if (Body(other.transform)) continue;
                 var pair = Tuple.Create(own, other);
                 Vector3 contact;
                 if (!Overlap(own, other, out contact)) { touching.Remove(pair); continue; }
@@ -157,6 +157,12 @@ namespace UnityEngine
                 Message(rb.gameObject, "OnCollisionEnter", new Collision { transform = other.transform, contacts = points });
                 Message(other.gameObject, "OnCollisionEnter", new Collision { transform = rb.transform, contacts = points });
             }
+        }
+
+        /// <summary>The rigidbody a collider belongs to: its own object's or its nearest parent's.</summary>
+        static Rigidbody Body(Transform t)
+        {
+            return t == null ? null : t.rigidbody ?? Body(t.parent);
         }
 
         static void Message(GameObject go, string name, object arg)

@@ -1,5 +1,0 @@
-public static partial class Scenes
-{
-    static void Championship() { }
-    static void Game() { }
-}
