@@ -39,9 +39,16 @@ public static class Play
     /// <summary>Runs the commands and returns what they printed.</summary>
     public static string Run(params string[] commands)
     {
-        output.GetStringBuilder().Clear();
+        int start = output.GetStringBuilder().Length;
         foreach (string c in commands) Program.Run(c);
-        return output.ToString();
+        return output.ToString().Substring(start);
+    }
+
+    /// <summary>Loads a scene as Application.LoadLevel does and runs its first frame.</summary>
+    public static void Load(string scene)
+    {
+        Engine.Load(scene);
+        Run("wait 0.02");
     }
 
     public static T Find<T>() where T : Component
@@ -52,5 +59,29 @@ public static class Play
     public static GameObject Named(string name)
     {
         return Engine.objects.First(o => o.name == name);
+    }
+}
+
+/// <summary>Match helpers: a match scene started as the country pick starts it, and one shot.</summary>
+public static class Match
+{
+    public static GameController Start(MatchInfo.MatchType type, int seed = 1, bool champ = false)
+    {
+        Play.Start(seed);
+        if (champ) Global.StartNewChampionship();
+        Global.StartNewMatch(Global.nations[0], Global.nations[1], type, 1);
+        Play.Load("GameScene");
+        Play.Run("click HelpOkButton");
+        return Play.Find<GameController>();
+    }
+
+    /// <summary>Aims with the direction marker, kicks, stops the meter mid-swing, and shows the result a second after it.</summary>
+    public static string Shoot(float dx, float dy)
+    {
+        Play.Run("drag DirMarker " + dx + " " + dy, "click KickButton");
+        int balls = Global.matchInfo.TotalBalls();
+        Play.Run("wait " + 5 / Play.Find<ShotSuccessController>().speed, "click KickButton");
+        for (int i = 0; i < 40 && Global.matchInfo.TotalBalls() == balls; i++) Play.Run("wait 0.25");
+        return Play.Run("wait 1", "show");
     }
 }
