@@ -183,7 +183,6 @@ public static partial class Scenes
                                  UIButton("ResetButton", "Reset", new Vector3(1.4f, -1, 2), gcObject, "ResetAction", ui) };
         foreach (GameUIButton b in gc.menuButtons) Small(b);
         Small(UIButton("ReplayButton", "Replay", new Vector3(-1.4f, -0.8f, 2), gcObject, "ReplayLast", ui));
-        Small(UIButton("StopReplayButton", "Stop replay", new Vector3(-1.4f, -1, 2), gcObject, "StopReplay", ui));
         Small(UIButton("BackButton", "Back", new Vector3(-1.4f, 1, 2), gcObject, "BackToMainAction", ui));
         Small(UIButton("UpgradeButton", "Upgrade", new Vector3(1.4f, 0.7f, 2), gcObject, "UpgradeAction", ui));
         Transform cashShop = Obj("CashShop", new Vector3(1.4f, 0.5f, 2), ui).transform;
@@ -230,6 +229,7 @@ public static partial class Scenes
         rc.mainCam = cam;
         rc.lookAtObject = mouth.transform;
         gc.replayCam = replay;
+        Small(UIButton("StopReplayButton", "Stop replay", new Vector3(-1.4f, -1, 2), gcObject, "StopReplay", replay.transform));
 
         ShadowBlobController shadow = Obj("BallShadow", new Vector3(0, 0.01f, -5.5f)).AddComponent<ShadowBlobController>();
         shadow.gameObject.AddComponent<Projector>();

@@ -35,7 +35,9 @@ public static class Program
         {
             case "wait": Wait(float.Parse(w[1])); break;
             case "click":
-                if (!Engine.Tap(Named(w[1]))) Console.WriteLine(w[1] + " can't be tapped");
+                GameObject tapped = Named(w[1]);
+                if (!tapped || !Visible(tapped)) Console.WriteLine(w[1] + " is not on screen");
+                else if (!Engine.Tap(tapped)) Console.WriteLine(w[1] + " can't be tapped");
                 Wait(frame);
                 break;
             case "drag": Drag(Named(w[1]), float.Parse(w[2]), float.Parse(w[3])); break;

@@ -68,7 +68,11 @@ public static class Match
     public static GameController Start(MatchInfo.MatchType type, int seed = 1, bool champ = false)
     {
         Play.Start(seed);
-        if (champ) Global.StartNewChampionship();
+        if (champ)
+        {
+            Global.StartNewChampionship();
+            Global.gameState = Global.GameState.Normal;
+        }
         Global.StartNewMatch(Global.nations[0], Global.nations[1], type, 1);
         Play.Load("GameScene");
         Play.Run("click HelpOkButton");
