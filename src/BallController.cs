@@ -10,9 +10,9 @@ public class BallController : MonoBehaviour {
 
     /// <summary>
     /// Speed per unit of shot power; a default shot (power 1.5) from the penalty spot reaches the
-    /// goal in about 1.8 s.
+    /// goal in about the keeper's reference time, 1.84 s.
     /// </summary>
-    public float speedPerPower = 2.1f;
+    public float speedPerPower = 2.25f;
     public float curveForce = 0.15f;
     public float windForce = 0.3f;
     public float gravity = 0.9f;

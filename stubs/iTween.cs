@@ -127,7 +127,7 @@ public class iTween : MonoBehaviour
             mats = target.transform.GetComponentsInChildren<Renderer>().Select(r => r.material).ToArray();
             from = mats.Select(m => m.color.a).ToArray();
         };
-        t.apply = e => Alpha(mats, i => from[i] + (t.Get("amount", t.Get("alpha", 0)) - from[i]) * e);
+        t.apply = e => Alpha(mats, i => from[i] + (t.Get("amount", 0) - from[i]) * e);
     }
 
     public static void FadeFrom(GameObject target, float alpha, float time) { FadeFrom(target, Hash("amount", alpha, "time", time)); }
@@ -136,7 +136,7 @@ public class iTween : MonoBehaviour
         iTween t = Launch(target, "fade", args);
         Material[] mats = target.transform.GetComponentsInChildren<Renderer>().Select(r => r.material).ToArray();
         float[] to = mats.Select(m => m.color.a).ToArray();
-        float from = t.Get("amount", t.Get("alpha", 0));
+        float from = t.Get("amount", 0);
         Alpha(mats, i => from);
         t.begin = () => { };
         t.apply = e => Alpha(mats, i => from + (to[i] - from) * e);
@@ -188,7 +188,7 @@ public class iTween : MonoBehaviour
             apply(Ease(1));
             Destroy(this);
             if (args.Contains("oncomplete"))
-                ((args["oncompletetarget"] as GameObject) ?? gameObject).SendMessage((string)args["oncomplete"], args["oncompleteparams"]);
+                ((args["oncompletetarget"] as GameObject) ?? gameObject).SendMessage((string)args["oncomplete"]);
             return;
         }
         if (p >= 1)

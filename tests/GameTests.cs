@@ -105,8 +105,8 @@ public class GameTests
         Assert.InRange(ball.z, area.z - gc.freeKickArea.localScale.z, area.z + gc.freeKickArea.localScale.z);
         Assert.Equal(2, gc.wall.members.Count(m => m.activeSelf));
         Assert.InRange(wall.z, ball.z, gc.keeper.transform.position.z);
-        Assert.True(Vector3.Dot(gc.wall.transform.forward, ball - wall) > 0);
-        Assert.True(Vector3.Dot(gc.camController.anchor.forward, gc.keeper.transform.position - ball) > 0);
+        Assert.True(Vector3.Dot(gc.wall.transform.rotation * Vector3.forward, ball - wall) > 0);
+        Assert.True(Vector3.Dot(gc.camController.anchor.rotation * Vector3.forward, gc.keeper.transform.position - ball) > 0);
 
         Match.Start(MatchInfo.MatchType.Penalty);
         Assert.DoesNotContain(Play.Find<WallController>().members, m => m.activeSelf);

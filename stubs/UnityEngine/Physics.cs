@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Force, Acceleration }
 
     public class Rigidbody : Component
     {
@@ -16,17 +16,14 @@ namespace UnityEngine
         internal bool sleeping;
         public bool isKinematic;
         public bool useGravity = true;
-        public float mass = 1;
-        public float drag;
 
         public Vector3 velocity { get { return v; } set { v = value; sleeping = false; } }
         public void Sleep() { sleeping = true; v = Vector3.zero; }
+        /// <summary>Every body weighs 1, so a force is its acceleration.</summary>
         public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force)
         {
             sleeping = false;
-            if (mode == ForceMode.Impulse) v += f / mass;
-            else if (mode == ForceMode.VelocityChange) v += f;
-            else force += mode == ForceMode.Force ? f / mass : f;
+            force += f;
         }
     }
 
@@ -91,7 +88,6 @@ namespace UnityEngine
     {
         public Transform transform;
         public Collider collider;
-        public Vector3 point;
         public float distance;
     }
 
@@ -111,7 +107,6 @@ namespace UnityEngine
                 {
                     Vector3 v = rb.velocity + ((rb.useGravity ? gravity : Vector3.zero) + rb.force) * dt;
                     rb.force = Vector3.zero;
-                    v = v * Mathf.Max(0, 1 - rb.drag * dt);
                     rb.velocity = v;
                     // Sub-steps of at most 0.1 units, so that a fast ball does not pass through a thin post.
                     int n = Math.Max(1, (int)Math.Ceiling(v.magnitude * dt / 0.1f));
@@ -199,7 +194,7 @@ namespace UnityEngine
             {
                 float d = Distance(ray, c);
                 if (d >= 0 && d < hit.distance)
-                    hit = new RaycastHit { transform = c.transform, collider = c, distance = d, point = ray.origin + ray.direction * d };
+                    hit = new RaycastHit { transform = c.transform, collider = c, distance = d };
             }
             return hit.collider != null;
         }

@@ -102,7 +102,6 @@ namespace UnityEngine
 
     public class AnimationState
     {
-        public string name;
         public float length;
     }
 
@@ -113,7 +112,7 @@ namespace UnityEngine
 
         public void AddClip(AnimationClip clip, string newName) { clips[newName] = clip; }
         public AnimationClip GetClip(string name) { AnimationClip c; return clips.TryGetValue(name, out c) ? c : null; }
-        public AnimationState this[string name] { get { AnimationClip c = GetClip(name); return c == null ? null : new AnimationState { name = name, length = c.length }; } }
+        public AnimationState this[string name] { get { AnimationClip c = GetClip(name); return c == null ? null : new AnimationState { length = c.length }; } }
         public bool Play(string name) { if (GetClip(name) == null) return false; playing = name; return true; }
         public void CrossFade(string name, float fadeLength) { Play(name); }
         public void Stop() { playing = null; }

@@ -26,8 +26,8 @@ namespace UnityEngine
         public static void Quit() { Engine.quit = true; }
     }
 
-    public enum KeyCode { None, Escape, Space, Return, Menu }
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum KeyCode { Escape }
+    public enum TouchPhase { Began, Moved, Ended, Canceled }
 
     public struct Touch
     {
