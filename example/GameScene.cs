@@ -120,15 +120,13 @@ public static partial class Scenes
         dir.settings = settings;
         Material helperOn = Resources.Load("Materials/Other/HelperOn") as Material;
         Material helperOff = Resources.Load("Materials/Other/HelperOff") as Material;
-        GameObject angleHelper = Box("AngleHelper", Vector3.zero, new Vector3(0.15f, 0.15f, 0.05f), Obj("AngleHelperAnchor", new Vector3(-1.3f, -0.6f, 2), ui).transform);
-        SettingHelperMarker ah = angle.helper = angleHelper.AddComponent<SettingHelperMarker>();
+        SettingHelperMarker ah = angle.helper = HelperMarker("AngleHelper", -1.3f, ui).AddComponent<SettingHelperMarker>();
         ah.angle = angle;
         ah.maxX = ah.maxY = 0.2f;
         ah.minX = ah.minY = -0.2f;
         ah.initMat = helperOn;
         ah.disabledMat = helperOff;
-        GameObject dirHelper = Box("DirHelper", Vector3.zero, new Vector3(0.15f, 0.15f, 0.05f), Obj("DirHelperAnchor", new Vector3(1.3f, -0.6f, 2), ui).transform);
-        SettingHelperMarkerDir dh = dir.helper = dirHelper.AddComponent<SettingHelperMarkerDir>();
+        SettingHelperMarkerDir dh = dir.helper = HelperMarker("DirHelper", 1.3f, ui).AddComponent<SettingHelperMarkerDir>();
         dh.dir = dir;
         dh.maxX = dh.maxY = 0.2f;
         dh.minX = dh.minY = -0.2f;
@@ -236,6 +234,12 @@ public static partial class Scenes
         shadow.followedObject = ball;
         Obj("MainGUI", Vector3.zero).AddComponent<MainGUI>().gc = gc;
         Obj("InitialCameraFace", Vector3.zero).AddComponent<InitialCameraFace>().cam = cam.transform;
+    }
+
+    /// <summary>A helper marker at the origin of its anchor on screen, where its moves are measured.</summary>
+    static GameObject HelperMarker(string name, float x, Transform ui)
+    {
+        return Box(name, Vector3.zero, new Vector3(0.15f, 0.15f, 0.05f), Obj(name + "Anchor", new Vector3(x, -0.6f, 2), ui).transform);
     }
 
     static GameUIButton Small(GameUIButton b)

@@ -13,6 +13,16 @@ public class RulesTests
         return c;
     }
 
+    /// <summary>A championship in the quarter-finals, the player top of the group.</summary>
+    static ChampionshipInfo Quarter(string group)
+    {
+        ChampionshipInfo c = NewChampionship(group);
+        c.groupScores = new[] { 9, 3, 0, 6 };
+        c.phase = ChampionshipInfo.ChampionshipPhase.Quarter;
+        c.AdvanceFromGroup();
+        return c;
+    }
+
     /// <summary>Wins (1:0) or losses (0:1) until the phase changes.</summary>
     static void PlayPhase(ChampionshipInfo c, params bool[] wins)
     {
@@ -93,10 +103,7 @@ public class RulesTests
     [Fact]
     public void KnockoutsNeedTwoWinsOfThreeThroughToTheFinal()
     {
-        ChampionshipInfo c = NewChampionship("C");
-        c.groupScores = new[] { 9, 3, 0, 6 };
-        c.phase = ChampionshipInfo.ChampionshipPhase.Quarter;
-        c.AdvanceFromGroup();
+        ChampionshipInfo c = Quarter("C");
         PlayPhase(c, true, false, true);
         Assert.Equal(ChampionshipInfo.ChampionshipPhase.Semi, c.phase);
         Assert.False(c.eliminated);
@@ -121,10 +128,7 @@ public class RulesTests
     [Fact]
     public void OneKnockoutWinEliminatesButThePhaseGoesOn()
     {
-        ChampionshipInfo c = NewChampionship("B");
-        c.groupScores = new[] { 9, 3, 0, 6 };
-        c.phase = ChampionshipInfo.ChampionshipPhase.Quarter;
-        c.AdvanceFromGroup();
+        ChampionshipInfo c = Quarter("B");
         Nationality opponent = c.currentOpponent;
         PlayPhase(c, false, true, false);
         Assert.True(c.eliminated);

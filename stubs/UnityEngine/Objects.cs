@@ -32,8 +32,7 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object o)
         {
-            GameObject go = o as GameObject ?? ((Component)o).gameObject;
-            go.keep = true;
+            ((GameObject)o).keep = true;
         }
 
         /// <summary>Live components of t or a subtype, in creation order, as an array of t.</summary>

@@ -93,7 +93,7 @@ namespace UnityEngine
 
     public static class Physics
     {
-        public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+        static readonly Vector3 gravity = new Vector3(0, -9.81f, 0);
         internal static readonly HashSet<Tuple<Collider, Collider>> touching = new HashSet<Tuple<Collider, Collider>>();
         const float bounce = 0.5f;
 

@@ -78,10 +78,10 @@ namespace UnityEngine
     public class LineRenderer : Renderer
     {
         internal Vector3[] positions = new Vector3[0];
-        internal float startWidth, endWidth;
         public bool useWorldSpace = true;
         public void SetVertexCount(int count) { System.Array.Resize(ref positions, count); }
-        public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
+        /// <summary>Nothing is drawn, so the width has no use.</summary>
+        public void SetWidth(float start, float end) { }
         public void SetPosition(int index, Vector3 position) { positions[index] = position; }
     }
 
@@ -120,9 +120,8 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public bool isPlaying;
-        /// <summary>There is no sound device: the source only notes that it plays.</summary>
-        public void Play() { isPlaying = true; }
+        /// <summary>There is no sound device: nothing plays.</summary>
+        public void Play() { }
     }
 
     public static class Resources
