@@ -564,7 +564,7 @@ public class ChampionshipInfo {
 	public void BuildFinalLadder( )
 	{
 		playerLadderPos /= 2;
-		final[ playerLadderPos ] = playerNation;
+		final[ playerLadderPos ] = eliminated ? currentOpponent : playerNation;
 		
 		if( playerLadderPos == 0 ) //first team, opponent is second
 		{

@@ -134,6 +134,15 @@ public class RulesTests
         Assert.True(c.eliminated);
         Assert.Equal(ChampionshipInfo.ChampionshipPhase.Semi, c.phase);
         Assert.Same(opponent, c.semi[2]);
+
+        c = Quarter("B");
+        PlayPhase(c, true, true, false);
+        opponent = c.currentOpponent;
+        PlayPhase(c, false, true, false);
+        Assert.True(c.eliminated);
+        Assert.Equal(ChampionshipInfo.ChampionshipPhase.Final, c.phase);
+        Assert.Same(opponent, c.final[c.playerLadderPos]);
+        Assert.DoesNotContain(c.playerNation, c.final);
     }
 
     [Theory]
