@@ -32,11 +32,11 @@ public class BallController : MonoBehaviour {
 
     public void Fire(ShotInfo info)
     {
+        rigidbody.velocity = info.direction.normalized * info.power * speedPerPower;
         shot = info;
         firePos = transform.position;
         flying = true;
         rigidbody.isKinematic = false;
-        rigidbody.velocity = info.direction.normalized * info.power * speedPerPower;
     }
 
     protected void FixedUpdate () {

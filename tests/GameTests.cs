@@ -129,6 +129,16 @@ public class GameTests
     }
 
     [Fact]
+    public void AScriptExceptionIsLoggedAndTheGameRunsOn()
+    {
+        GameController gc = Match.Start(MatchInfo.MatchType.Penalty);
+        Assert.Contains("NullReferenceException: ", Play.Run("click ReplayButton", "wait 1"));
+        Play.Run("click StopReplayButton");
+        Assert.True(gc.mainCam.enabled);
+        Assert.Contains("SavedText: SAVED!", Match.Shoot(0, 0));
+    }
+
+    [Fact]
     public void OverlaysPauseRestartAndLeave()
     {
         Match.Start(MatchInfo.MatchType.Penalty);

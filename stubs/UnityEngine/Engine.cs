@@ -40,7 +40,12 @@ namespace UnityEngine
         {
             MethodInfo m = Method(c.GetType(), name, arg == null ? 0 : 1);
             if (m == null) return false;
-            m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { arg });
+            try { m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { arg }); }
+            catch (TargetInvocationException e)
+            {
+                // As in the player: a script's exception is logged, that one call ends and the game runs on.
+                Debug.Log(e.InnerException.GetType().Name + ": " + e.InnerException.Message);
+            }
             return true;
         }
 
