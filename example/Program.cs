@@ -17,6 +17,7 @@ public static class Program
         while (!Engine.quit && (line = Console.ReadLine()) != null)
             Run(line);
         if (Engine.quit) Console.WriteLine("quit");
+        PlayerPrefs.Save();
     }
 
     public static void Start()

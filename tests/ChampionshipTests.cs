@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -141,5 +143,8 @@ public class ChampionshipTests
         Play.Run("wait 1", "click BackButton", "click ExitButton", "wait 2");
         Assert.Equal("MainMenu", Application.loadedLevelName);
         Assert.False(Global.CanLoadChampionship());
+        Console.SetIn(new StringReader(""));
+        Program.Main();
+        Assert.Contains("IsChampSaved\t0", File.ReadAllLines(PlayerPrefs.file));
     }
 }
