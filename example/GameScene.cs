@@ -31,15 +31,14 @@ public static partial class Scenes
         GameController gc = gcObject.AddComponent<GameController>();
         Vector3 spot = new Vector3(0, 0.12f, -5.5f);
 
-        // The preview ball first: FailContactArea takes the second BallController as the real one.
-        GameObject simObject = Obj("SimBall", spot);
-        simObject.AddComponent<SphereCollider>().radius = 0.12f;
-        simObject.AddComponent<Rigidbody>();
-        gc.sim = simObject.AddComponent<SimulationBallController>();
         GameObject ballObject = Box("Ball", spot, Vector3.zero);
         ballObject.AddComponent<SphereCollider>().radius = 0.12f;
         ballObject.AddComponent<Rigidbody>();
         gc.ball = ballObject.AddComponent<BallController>();
+        GameObject simObject = Obj("SimBall", spot);
+        simObject.AddComponent<SphereCollider>().radius = 0.12f;
+        simObject.AddComponent<Rigidbody>();
+        gc.sim = simObject.AddComponent<SimulationBallController>();
         Transform ball = ballObject.transform;
 
         Transform floor = Box("Floor", Vector3.zero, Vector3.zero).transform;

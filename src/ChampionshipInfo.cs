@@ -230,6 +230,9 @@ public class ChampionshipInfo {
 		PlayerPrefs.SetInt("CurrentPhase", (int)phase);
 		PlayerPrefs.SetInt("PlayerLadderPos", (int)playerLadderPos);
 		PlayerPrefs.SetInt("PlayerNation", playerNation.num);
+		PlayerPrefs.SetInt("CurrentRound", currentRound);
+		PlayerPrefs.SetInt("RoundsWon", roundsWon);
+		PlayerPrefs.SetString("GroupName", groupName);
 		
 		string names 		= "";
 		string scores 		= "";
@@ -314,6 +317,9 @@ public class ChampionshipInfo {
 			phase = (ChampionshipPhase)PlayerPrefs.GetInt("CurrentPhase");
 		
 			playerLadderPos = PlayerPrefs.GetInt("PlayerLadderPos");
+			currentRound = PlayerPrefs.GetInt("CurrentRound", 1);
+			roundsWon = PlayerPrefs.GetInt("RoundsWon");
+			groupName = PlayerPrefs.GetString("GroupName", groupName);
 		
 			Global.player.currentNation = playerNation = Global.nations[PlayerPrefs.GetInt("PlayerNation")];
 		

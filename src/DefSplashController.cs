@@ -29,7 +29,7 @@ public class DefSplashController : MonoBehaviour
             Vector3(initialHand1Pos.x - handsDisplace, initialHand1Pos.y, initialHand1Pos.z);
         
         hands[1].transform.localPosition = new
-            Vector3(hands[1].transform.localPosition.x + handsDisplace, initialHand1Pos.y, initialHand1Pos.z);
+            Vector3(hands[1].transform.localPosition.x + handsDisplace, hands[1].transform.localPosition.y, hands[1].transform.localPosition.z);
 
         initialTextColor = text.renderer.material.color;
 

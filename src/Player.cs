@@ -16,10 +16,10 @@ public class Player {
 	
 	public Player(){
 		
-		// Load runs after this, so it reads back the upgrade levels of 10 that were just saved.
-		UnlockAllUpgrades();
-		
+		// Load runs first, so the saved money and totals are kept when the upgrade levels of 10 are saved.
 		Load();
+		
+		UnlockAllUpgrades();
 	}
 	
 	public bool Pay(int amount){

@@ -10,9 +10,10 @@ public class FailContactArea : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () { 
-        // Takes the second BallController found; the preview ball is also a BallController, so
-        // this depends on the order the search returns.
-        ball = (BallController)FindSceneObjectsOfType(typeof(BallController))[1];
+        // The preview ball is also a BallController, so the real ball is the one that isn't.
+        foreach (BallController b in FindSceneObjectsOfType(typeof(BallController)))
+            if (!(b is SimulationBallController))
+                ball = b;
         sim = (SimulationBallController)FindSceneObjectsOfType(typeof(SimulationBallController))[0];
         gc = (GameController)FindSceneObjectsOfType(typeof(GameController))[0];
 	}

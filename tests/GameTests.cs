@@ -50,6 +50,18 @@ public class GameTests
     }
 
     [Fact]
+    public void TheFailAreasCallAMissOnlyForTheRealBallAndStopThePreview()
+    {
+        GameController gc = Match.Start(MatchInfo.MatchType.Penalty);
+        Play.Run("drag DirMarker 0 30", "click KickButton", "wait " + 5 / gc.shotSuccess.speed, "click KickButton", "wait 2.5");
+        Vector3 stopped = gc.sim.transform.position;
+        Assert.Equal(0, Global.matchInfo.TotalBalls());
+        Play.Run("wait 2.25");
+        Assert.Equal(1, Global.matchInfo.ballsMissed);
+        Assert.Equal(stopped, gc.sim.transform.position);
+    }
+
+    [Fact]
     public void MarkersAimTheShotAndResetAfterIt()
     {
         GameController gc = Match.Start(MatchInfo.MatchType.Penalty);

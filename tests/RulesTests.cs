@@ -148,7 +148,9 @@ public class RulesTests
     [Theory]
     [InlineData(0)]
     [InlineData(3)]
+    [InlineData(4)]
     [InlineData(6)]
+    [InlineData(7)]
     [InlineData(9)]
     public void SaveThenLoadRestoresEachPhase(int wins)
     {
@@ -171,6 +173,7 @@ public class RulesTests
             Assert.Equal(c.groupScores, l.groupScores);
         }
         if (wins == 0) Assert.Equal(2, l.currentRound);
+        Assert.Equal(new object[] { c.currentRound, c.roundsWon, c.groupName }, new object[] { l.currentRound, l.roundsWon, l.groupName });
         if (wins >= 3) Assert.Equal(c.quarter, l.quarter);
         if (wins >= 6) Assert.Equal(c.semi, l.semi);
         if (wins >= 9) Assert.Equal(c.final, l.final);
@@ -221,6 +224,7 @@ public class RulesTests
         p.moneys = p.totalBallsGoal = p.totalBallsMissed = p.totalBallsDefended = 0;
         p.Load();
         Assert.Equal(new[] { 120, 4, 5, 6, 10, 10 }, new[] { p.moneys, p.totalBallsGoal, p.totalBallsMissed, p.totalBallsDefended, p.upgradeControlLevel, p.upgradeSpinningLevel });
+        Assert.Equal(new[] { 120, 4 }, new[] { new Player().moneys, PlayerPrefs.GetInt("PlayerTotalGoals") });
         Assert.False(p.Pay(121));
         Assert.Equal(120, p.moneys);
         Assert.True(p.Pay(120));
