@@ -228,7 +228,7 @@ public class ChampionshipInfo {
 	{
 		PlayerPrefs.SetInt("IsChampSaved", 1);
 		PlayerPrefs.SetInt("CurrentPhase", (int)phase);
-		PlayerPrefs.SetInt("PlayerLadderPos", (int)playerLadderPos);
+		PlayerPrefs.SetInt("PlayerLadderPos", playerLadderPos);
 		PlayerPrefs.SetInt("PlayerNation", playerNation.num);
 		PlayerPrefs.SetInt("CurrentRound", currentRound);
 		PlayerPrefs.SetInt("RoundsWon", roundsWon);

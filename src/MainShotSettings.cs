@@ -140,7 +140,7 @@ public class MainShotSettings : MonoBehaviour {
         // agg*ai.z. With vertexNum 15 this covers i = 1..6.
         for (int i = 1; i < vertexNum/2; i ++)
         {
-            agg = i * 2f / (float)vertexNum;
+            agg = i * 2f / vertexNum;
             
             line.SetPosition(i, new Vector3(-ai.x* agg * (agg - 2), 0, agg* ai.z));
 
