@@ -210,11 +210,11 @@ public class ChampScreenController : MonoBehaviour {
 
 				    HideInitOverlay();
 
-                    Vector3 V3 = continueButton.localPosition;
+                    Vector3 buttonPos = continueButton.localPosition;
                     // The summary has only one panel, so the continue button is moved aside to
                     // local x 16.
-                    V3.x = 16;
-				    continueButton.localPosition = V3;
+                    buttonPos.x = 16;
+				    continueButton.localPosition = buttonPos;
 
                     // The ladder shows for 3 s first. WinnerEvent1 then queues the splash 1 s
                     // later, so it plays at 4 s.

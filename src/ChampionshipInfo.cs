@@ -433,9 +433,9 @@ public class ChampionshipInfo {
 	/// </summary>
 	public Nationality GetRandomNation( )
 	{
-		int num = Random.Range(0, currentNations.Count);
+		int index = Random.Range(0, currentNations.Count);
 			
-		Nationality r = (Nationality)currentNations[num];
+		Nationality r = (Nationality)currentNations[index];
 			
 		currentNations.Remove( r );
 		
