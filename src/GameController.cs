@@ -420,7 +420,7 @@ public class GameController : MonoBehaviour {
       }
 
       UpdateStats();
-      scores[0].text = string.Empty + matchInfo.ballsGoal;
+      scores[0].text = "" + matchInfo.ballsGoal;
       MakeReplayAvailable();
 
       if(champMode) {
@@ -530,7 +530,7 @@ public void ResetShot() {
       opponentShotResult.renderer.material.color = Color.red;
       opponentShotResult.text = "SCORED!";
       // The pre-increment stores the new goal count before it is shown.
-      scores[1].text = string.Empty + ++matchInfo.opponentGoals;
+      scores[1].text = "" + ++matchInfo.opponentGoals;
     } else {
       opponentShotResult.renderer.material.color = Color.green;
       opponentShotResult.text = "MISSED!";
@@ -634,9 +634,9 @@ public void ResetShot() {
 
   private void UpdateStats()
   {
-    stats[0].text = string.Empty + matchInfo.ballsGoal;
-    stats[1].text = string.Empty + matchInfo.ballsDefended;
-    stats[2].text = string.Empty + matchInfo.ballsMissed;
+    stats[0].text = "" + matchInfo.ballsGoal;
+    stats[1].text = "" + matchInfo.ballsDefended;
+    stats[2].text = "" + matchInfo.ballsMissed;
   }
 
   private void MakeReplayAvailable()
