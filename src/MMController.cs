@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// Main menu. Switches between the main, free and championship button sets by rolling one set out
@@ -206,7 +205,6 @@ public class MMController : MonoBehaviour {
     void NormalColor()
     {
         CancelInvoke("RandomColor");
-        CancelInvoke("RandomColor");
         particle.SetActive(false);
         circle.renderer.material.color = new Color(1.0f,1.0f,1.0f,1.0f);
         // Counters restart only here, after the color effect has run.
@@ -333,8 +331,6 @@ public class MMController : MonoBehaviour {
     {
         Application.Quit();
     }
-
-    static Dictionary<string, int> lookup;
 
     void CancelMoreGames()
     {
